@@ -5,6 +5,9 @@ using Android.Views;
 using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("DocScanner")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(BRASAVEL.Android.AndroidAutofillEffectImp), "AutofillEffect")]
+
 namespace BRASAVEL.Android
 {
 	public class AndroidAutofillEffectImp : PlatformEffect

@@ -2,6 +2,8 @@ using Android.App;
 using Android.OS;
 using Android.Views.Autofill;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BRASAVEL.Android.AndroidAutofillManagerImp))]
+
 namespace BRASAVEL.Android
 {
     public class AndroidAutofillManagerImp : DocScanner.Utils.ICrossAutofillManager

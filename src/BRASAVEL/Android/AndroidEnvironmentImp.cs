@@ -1,6 +1,8 @@
 using System;
 using Android.OS;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BRASAVEL.Android.AndroidEnvironmentImp))]
+
 namespace BRASAVEL.Android
 {
     public class AndroidEnvironmentImp : DocScanner.Utils.IEnvironment

@@ -5,6 +5,8 @@ using Imaging.Library.Entities;
 using Java.Nio;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BRASAVEL.Android.AndroidSaveDocsImp))]
+
 namespace BRASAVEL.Android
 {
     /// <summary>
