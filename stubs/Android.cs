@@ -238,7 +238,10 @@ namespace Android.Graphics
     {
         readonly SKBitmap bitmap;
 
-        internal Bitmap(SKBitmap bitmap) => this.bitmap = bitmap;
+        // Bitmaps made and not yet recycled, for the tests to read.
+        public static int Live;
+
+        internal Bitmap(SKBitmap bitmap) { this.bitmap = bitmap; Live++; }
 
         public int Width => bitmap.Width;
         public int Height => bitmap.Height;
@@ -256,6 +259,8 @@ namespace Android.Graphics
         }
 
         public bool Compress(CompressFormat format, int quality, Stream stream) => bitmap.Encode(stream, format.format, quality);
+
+        public void Recycle() { bitmap.Dispose(); Live--; }
 
         public class Config
         {

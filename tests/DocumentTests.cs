@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Android.Graphics;
 using Android.OS;
 using DocScanner.Utils;
 using Imaging.Library.Common.Enums;
@@ -53,6 +54,7 @@ namespace BRASAVEL.Tests
         {
             Start();
             var docs = DependencyService.Get<ISaveDocs>();
+            int live = Bitmap.Live;
             var colors = new uint[] { 0xFFFF0000, 0xFF00FF00, 0xFF0000FF, 0x80FF0000, 0xFFFFFFFF, 0xFF102030 };
             using var image = new SKBitmap(new SKImageInfo(3, 2, SKColorType.Rgba8888, SKAlphaType.Unpremul));
             for (int i = 0; i < colors.Length; i++)
@@ -69,12 +71,14 @@ namespace BRASAVEL.Tests
                 Assert.Equal(colors[i], (uint)(pixel.A << 24 | pixel.R << 16 | pixel.G << 8 | pixel.B));
             }
             Assert.Null(docs.GetPixelMapFromStream(new MemoryStream(new byte[] { 1, 2, 3 })));
+            Assert.Equal(live, Bitmap.Live);
         }
 
         [Fact]
         public void PixelMapBecomesJpegStream()
         {
             Start();
+            int live = Bitmap.Live;
             var map = new PixelMap(16, 8, 1, 1, PixelFormat.Format32bppArgb, ImageQuality.Level_3);
             for (int y = 0; y < 8; y++)
                 for (int x = 0; x < 16; x++)
@@ -82,6 +86,7 @@ namespace BRASAVEL.Tests
 
             using var jpeg = DependencyService.Get<ISaveDocs>().GetStreamFromPixelMap(map);
             Assert.Equal(0, jpeg.Position);
+            Assert.Equal(live, Bitmap.Live);
             using var image = SKBitmap.Decode(jpeg);
             Assert.Equal((16, 8), (image.Width, image.Height));
             SKColor red = image.GetPixel(0, 0), blue = image.GetPixel(15, 7);

@@ -44,6 +44,7 @@ namespace BRASAVEL.Android
             
             if (bitmap == null)
             {
+                dec?.Recycle();
                 return null;
             }
 
@@ -68,6 +69,7 @@ namespace BRASAVEL.Android
                 }
             }
 
+            bitmap.Recycle();
             dec.Recycle();
 
             return pixelmap;
@@ -96,6 +98,7 @@ namespace BRASAVEL.Android
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
 
             bitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, stream);
+            bitmap.Recycle();
             // The stream is rewound so callers read the JPEG from its start.
             stream.Seek(0, System.IO.SeekOrigin.Begin);
 
