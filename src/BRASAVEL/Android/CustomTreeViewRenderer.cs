@@ -28,15 +28,15 @@ namespace BRASAVEL.Android
         protected override void OnElementChanged(Xamarin.Forms.Platform.Android.ElementChangedEventArgs<RTreeView> e)
         {
             base.OnElementChanged(e);
-            var rtvRenderer = this.Control;
+            var listView = this.Control;
 
-            if (rtvRenderer != null)
+            if (listView != null)
             {
                 // Registers this renderer for every TreeViewTemplateCell, repeated each time a new
                 // control is created.
                 Registrar.Registered.Register(typeof(TreeViewTemplateCell), typeof(CustomTreeViewTemplateCellRenderer));
                 // LinearLayoutManager lays the cells out as a single vertical list.
-                rtvRenderer.SetLayoutManager(new LinearLayoutManager(this.Context));
+                listView.SetLayoutManager(new LinearLayoutManager(this.Context));
             }
         }
 
