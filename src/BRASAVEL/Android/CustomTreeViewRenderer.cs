@@ -89,7 +89,7 @@ namespace BRASAVEL.Android
             {
                 // The width is always the parent list's width, whatever the spec asks. Parent must
                 // be a RadExtendedListView or the cast throws.
-                int columnWidth = ((global::Android.Views.View)((RadExtendedListView)Parent)).Width;
+                int columnWidth = ((RadExtendedListView)Parent).Width;
 
                 // Clears the cached size so the Measure below recomputes instead of returning a
                 // stale request.
