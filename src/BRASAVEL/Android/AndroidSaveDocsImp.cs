@@ -48,13 +48,13 @@ namespace BRASAVEL.Android
                 return null;
             }
 
-            int _width = bitmap.Width;
-            int _height = bitmap.Height;
-            PixelMap pixelmap = new PixelMap(_width, _height, 1.0, 1.0, Imaging.Library.Common.Enums.PixelFormat.Format32bppArgb, Imaging.Library.Common.Enums.ImageQuality.Level_3);
+            int width = bitmap.Width;
+            int height = bitmap.Height;
+            PixelMap pixelmap = new PixelMap(width, height, 1.0, 1.0, Imaging.Library.Common.Enums.PixelFormat.Format32bppArgb, Imaging.Library.Common.Enums.ImageQuality.Level_3);
 
-            for (int y = 0; y < _height; ++y)
+            for (int y = 0; y < height; ++y)
             {
-                for (int x = 0; x < _width; ++x)
+                for (int x = 0; x < width; ++x)
                 {
                     int color = bitmap.GetPixel(x, y);
                     // GetPixel packs colour as 0xAARRGGBB, so 0x80FF0000 splits into A=0x80,
